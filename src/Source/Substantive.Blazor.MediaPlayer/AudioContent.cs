@@ -1,0 +1,7 @@
+namespace Substantive.Blazor.MediaPlayer
+{
+	public record AudioContent
+    {
+		public AudioFileSource AudioFile { get; set; }
+    }
+}

@@ -31,7 +31,7 @@ public abstract record Source
     /// <summary>
     ///     Gets a value indicating whether the source is a link (remote file).
     /// </summary>
-    public bool IsLink => !sourceUri.IsFile;
+    public bool IsLink => sourceUri.IsAbsoluteUri && !sourceUri.IsFile;
 
     /// <summary>
     ///     Gets the file name extracted from the source URI.

@@ -30,7 +30,7 @@ namespace Substantive.Blazor.MediaPlayer
 			builder.AddAttribute(9, "b-e3dbwpogs8");
 			builder.AddElementReferenceCapture(10, element => PlayerElementReference = element);
 
-			IEnumerable<VideoFileSource> videoFiles = VideoSource.VideoFiles.OrderBy(file => file.IsDefault);
+			IEnumerable<VideoFileSource> videoFiles = VideoSource.VideoFiles.OrderByDescending(file => file.IsDefault);
 			foreach (VideoFileSource file in videoFiles ?? Enumerable.Empty<VideoFileSource>())
 			{
 				builder.OpenElement(11, "source");

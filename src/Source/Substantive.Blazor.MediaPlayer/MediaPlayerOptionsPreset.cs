@@ -1,0 +1,8 @@
+namespace Substantive.Blazor.MediaPlayer
+{
+	public enum MediaPlayerOptionsPreset
+	{
+		Default,
+		Unskippable
+	}
+}

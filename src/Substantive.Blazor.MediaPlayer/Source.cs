@@ -36,7 +36,7 @@ public abstract record Source
     /// <summary>
     ///     Gets the file name extracted from the source URI.
     /// </summary>
-    public string FileName => Path.GetFileName(Src);
+    public string FileName => Path.GetFileName(Src.Split('?', '#')[0]);
 
     /// <summary>
     ///     Gets the MIME type of the file based on its extension.

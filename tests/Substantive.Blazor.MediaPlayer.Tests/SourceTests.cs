@@ -21,6 +21,7 @@ public class SourceTests
         Assert.Equal(("song.mp3", "audio/mpeg", true), (remote.FileName, remote.MimeType, remote.IsLink));
         Assert.Equal(("clip.small.webm", "video/webm", false), (site.FileName, site.MimeType, site.IsLink));
         Assert.False(new VideoFileSource { Src = "file:///media/clip.webm" }.IsLink);
+        Assert.Equal("video/mp4", new VideoFileSource { Src = "https://cdn.example.com/clip.mp4?sig=abc#t=5" }.MimeType);
     }
 
     [Fact]

@@ -67,9 +67,7 @@ public class PlyrJSRuntime(IJSRuntime jsRuntime, IDomFileInjector domFileInjecto
         await InitializeJsModuleAsync(cancellationToken).ConfigureAwait(false);
         IJSObjectReference jsModule = await jsModuleTask.Value.ConfigureAwait(false);
 
-        var temp = jsModule.InvokeAsync<IJSObjectReference>("initPlayer", cancellationToken, playerElementReference, mediaPlayerOptions);
-
-        mediaPlayerObject = await temp.ConfigureAwait(false);
+        mediaPlayerObject = await jsModule.InvokeAsync<IJSObjectReference>("initPlayer", cancellationToken, playerElementReference, mediaPlayerOptions).ConfigureAwait(false);
     }
 
     /// <summary>

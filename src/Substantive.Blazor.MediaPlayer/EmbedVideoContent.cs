@@ -34,17 +34,17 @@ public partial record EmbedVideoContent : Source
                 return;
             }
 
-            Match ytmatch = ValidateYoutubeUrl().Match(value);
-            Match vimatch = ValidateVimeoUrl().Match(value);
+            Match youtubeMatch = ValidateYoutubeUrl().Match(value);
+            Match vimeoMatch = ValidateVimeoUrl().Match(value);
 
-            if (ytmatch.Success)
+            if (youtubeMatch.Success)
             {
-                EmbedId = ytmatch.Groups[1].Value;
+                EmbedId = youtubeMatch.Groups[1].Value;
                 Provider = EmbedPlayerProvider.Youtube;
             }
-            else if (vimatch.Success)
+            else if (vimeoMatch.Success)
             {
-                EmbedId = vimatch.Groups[1].Value;
+                EmbedId = vimeoMatch.Groups[1].Value;
                 Provider = EmbedPlayerProvider.Vimeo;
             }
             else
